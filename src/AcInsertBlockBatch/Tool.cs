@@ -1,6 +1,5 @@
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
-using Autodesk.Windows;
 using AcInsertBlockBatch.Properties;
 using AcInsertBlockBatch.PrisaLor;
 using AcObjectExtensions;

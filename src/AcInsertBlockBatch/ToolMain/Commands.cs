@@ -34,6 +34,30 @@ namespace AcInsertBlockBatch.ToolMain
             License.showLicenseInfo("AcInsertBlockBatch");
         }
 
+        [CommandMethod("AcInsertBlockBatch", "_AcInsertBlockBatch", "cmdAcInsertBlockBatch",
+                        CommandFlags.Modal)]
+        public void cmdInsertCommand()
+        {
+            if (mInitialize._LizenzInProgress)
+            {
+                Application.ShowAlertDialog("AcInsertBlockBatch\n" + Res.LicenseInProgress);
+                return;
+            }
+
+            if (mInitialize._IsLizensiert)
+            {
+                System.Reflection.Assembly currentAssembly = System.Reflection.Assembly.GetExecutingAssembly();
+                string _ToInsertDrawing = frmsExtensions.StandardDialogs.dtOpenFileDialog(currentAssembly, StandardFileExtensions.AutoCADDrawing);
+
+                if(_ToInsertDrawing.Trim() != "")
+                    Tool.RunTool(_ToInsertDrawing);
+            }
+            else
+            {
+                License.showLicenseError("AcInsertBlockBatch");
+            }
+        }
+
         [CommandMethod("AcInsertBlockBatch", "_AcInsertBlockBatch-Batch", "cmdAcInsertBlockBatchBatch",
                         CommandFlags.Modal)]
         public void cmdBatchCommand()
