@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Autodesk.AutoCAD.DatabaseServices;
-using Autodesk.AutoCAD.Runtime;
 using Microsoft.Win32;
 using Xunit;
 
