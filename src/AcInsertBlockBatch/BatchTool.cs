@@ -82,9 +82,9 @@ namespace AcInsertBlockBatch
 
                         try
                         {
-                            // The bool returned by BatchWork is ignored; an error from
-                            // Tool.RunTool only shows up in the log as W01.
-                            BatchWork(_selectedDB, dwgFile, _ToInsertDrawing);
+                            // BatchWork returns true when Tool.RunTool failed; it has already
+                            // added W01 to the log line.
+                            _Error = BatchWork(_selectedDB, dwgFile, _ToInsertDrawing);
                         }
                         catch (System.Exception ex)
                         {
@@ -102,12 +102,12 @@ namespace AcInsertBlockBatch
                     {
 
                         //Hier wird gespeichert, wenn die Einstellung an true ist
-                        if (_SAVEDRAWING)
+                        if (_SAVEDRAWING && !_Error)
                         {
                             try
                             {
-                                // The save runs in finally, so it also runs after a read or insert
-                                // error, and the file is written back over the source path.
+                                // The save runs in finally, but only when reading and inserting
+                                // succeeded; the file is written back over the source path.
                                 _selectedDB.SaveAs(dwgFile, DwgVersion.Current);
                             }
                             catch (System.Exception ex)
@@ -199,15 +199,15 @@ namespace AcInsertBlockBatch
                     {
                         _LogEntry = dwgFile;
                         //öffnen der Zeichnung
-                        Application.DocumentManager.Open(dwgFile, false, "");
+                        Document _openedDoc = Application.DocumentManager.Open(dwgFile, false, "");
 
-                        // All open documents are visited, not just the one just opened; any
-                        // document not running the launching command is closed again.
+                        // All open documents are visited, but only the one just opened is closed
+                        // again, and only when it is not running the launching command.
                         foreach (Document doc in Application.DocumentManager)
                         {
                             // The comparison is case-sensitive against _initCmd, which itself is
                             // not upper-cased.
-                            if (doc.CommandInProgress.ToUpper() != _initCmd)
+                            if (doc == _openedDoc && doc.CommandInProgress.ToUpper() != _initCmd)
                             {
                                 // Keeps the DBMOD state from before the command, so only the QSAVE
                                 // decides whether the drawing counts as saved.
@@ -228,12 +228,14 @@ namespace AcInsertBlockBatch
                         }
 
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
-                        // Any exception marks the row as failed; nothing is written to the log in
-                        // this branch.
+                        // Any exception marks the row as failed and is added to the log line.
+                        _LogEntry += "\t*ERROR*[001]: " + ex.Message;
                         _Error = true;
                     }
+
+                    sw.WriteLine(_LogEntry);
 
                     SD_PerformStep(_Error);
                     

@@ -157,6 +157,7 @@ namespace AcInsertBlockBatch.Tests
             Drawing("folder/a.dwg", "BLOCK *Model_Space\nLINE 0 0 0 1 1 0");
             Drawing("folder/b.dwg", "BLOCK *Model_Space");
             string bad = Drawing("folder/bad.dwg", "no drawing");
+            string noModelSpace = Drawing("folder/frame.dwg", "BLOCK frame\nLINE 0 0 0 1 1 0");
             string title = Drawing("title.dwg", Title);
             string logDir = Path.GetDirectoryName(typeof(BatchTool).Assembly.Location);
             string[] logs = Directory.GetFiles(logDir, "AcInsertBlockBatch_LOG_*");
@@ -177,9 +178,11 @@ namespace AcInsertBlockBatch.Tests
             Assert.Equal("BLOCK *Model_Space\nLINE 0 0 0 1 1 0\n" + Inserted, Text(Path.Combine(folder, "a.dwg")));
             Assert.Equal("BLOCK *Model_Space\n" + Inserted, Text(Path.Combine(folder, "b.dwg")));
             Assert.Equal("no drawing\n", Text(bad));
+            Assert.Equal("BLOCK frame\nLINE 0 0 0 1 1 0\n", Text(noModelSpace));
             string[] log = File.ReadAllLines(Directory.GetFiles(logDir, "AcInsertBlockBatch_LOG_*").Except(logs).Single());
-            Assert.Equal(3, log.Length);
-            Assert.Matches(@"^\S*bad\.dwg\t\*ERROR\*\[001\]: .*\t\*ERROR\*\[003\]: ", log.Single(l => l.Contains("bad.dwg")));
+            Assert.Equal(4, log.Length);
+            Assert.Matches(@"^\S*bad\.dwg\t\*ERROR\*\[001\]: [^\t]*$", log.Single(l => l.Contains("bad.dwg")));
+            Assert.Matches(@"^\S*frame\.dwg\t\*ERROR\*\[W01\]: [^\t]*$", log.Single(l => l.Contains("frame.dwg")));
             Assert.Equal(2, log.Count(l => !l.Contains("ERROR")));
         }
 
